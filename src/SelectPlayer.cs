@@ -303,8 +303,8 @@ public class SelectPlayer : MonoBehaviour {
 
     /// <summary>
     /// Order matters. SetColor and SetDecal load the saved choices before GetPlayer, which uses
-    /// playerDecal to hide an empty decal and then repaints the vehicle it shows. GetPlayerPercent
-    /// reads the stats of that same playerIndex.
+    /// playerDecal to hide an empty decal and then repaints the vehicle it shows. SetWheel needs the
+    /// wheels GetPlayer finds. GetPlayerPercent reads the stats of that same playerIndex.
     /// </summary>
     void Start()
     {
@@ -314,6 +314,7 @@ public class SelectPlayer : MonoBehaviour {
         SetDecal();
         CheckPlayerButtons();
         GetPlayer();
+        SetWheel();
         GetPlayerPercent();
         
         GameManager.interstitialCount++;
@@ -2220,8 +2221,9 @@ public class SelectPlayer : MonoBehaviour {
         // The repaint comes after activation, because the first branch of ChangeCarColor only
         // repaints active vehicles.
         ChangeCarColor();
-        // Reapplies the texture to the decal renderers just found for this vehicle.
+        // Reapplies the texture to the decal renderers just found for this vehicle, and the wheel.
         SetDecalTexture();
+        wheels.UpdateWheels(playerWheel);
     }
 
     private void ChangeCarColor()
