@@ -8,6 +8,7 @@ using UnityEngine;
 public static class Scenes
 {
 	static readonly string[] parts = { "Body", "Glass", "Headlight", "Other", "Stop" };
+	static readonly int[] childParts = { 7, 8, 10, 11, 12, 16, 17, 18, 19, 20, 21, 22, 23, 24 };
 
 	/// <summary>Makes the objects that live across scene loads; returns the video service.</summary>
 	public static VideoManager Kept()
@@ -116,14 +117,17 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Vehicle P{id}. Its parts stand both as material slots on its own renderer and as child
-	/// objects, so either way ChangeCarColor paints a vehicle finds them.
+	/// Vehicle P{id}, in the form SelectPlayer.ChangeCarColor expects of it: the ids in
+	/// childParts keep their parts as child objects, the others as material slots on the vehicle's
+	/// own renderer. A child-form vehicle still has a renderer, with no slots, since SetColor in
+	/// Start reads the renderer of every vehicle while all are active.
 	/// </summary>
 	static void Vehicle(int id, Transform body)
 	{
 		Transform vehicle = Make("P" + id, body);
-		vehicle.gameObject.AddComponent<Renderer>().materials = parts.Select(p => new Material { name = p }).ToArray();
-		foreach (string part in parts)
+		bool childForm = childParts.Contains(id);
+		vehicle.gameObject.AddComponent<Renderer>().materials = childForm ? new Material[0] : parts.Select(p => new Material { name = p }).ToArray();
+		foreach (string part in childForm ? parts : new string[0])
 			Painted(part, vehicle);
 		Transform wheels = Add<Wheels>("Wheels", vehicle).transform;
 		for (int i = 0; i < GameManager.playerWheelPrice.Length; i++)
