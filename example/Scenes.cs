@@ -127,8 +127,9 @@ public static class Scenes
 		Transform vehicle = Make("P" + id, body);
 		bool childForm = childParts.Contains(id);
 		vehicle.gameObject.AddComponent<Renderer>().materials = childForm ? new Material[0] : parts.Select(p => new Material { name = p }).ToArray();
-		foreach (string part in childForm ? parts : new string[0])
-			Painted(part, vehicle);
+		if (childForm)
+			foreach (string part in parts)
+				Painted(part, vehicle);
 		Transform wheels = Add<Wheels>("Wheels", vehicle).transform;
 		for (int i = 0; i < GameManager.playerWheelPrice.Length; i++)
 			Make("Wheel" + i, wheels);
