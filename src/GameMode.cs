@@ -86,9 +86,9 @@ public class GameMode : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android ||
             Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // GetKey is true on every frame while the key is held. BackOnClick ignores presses
-            // while the dialog is open.
-            if (Input.GetKey(KeyCode.Escape))
+            // GetKeyDown is true only on the frame the key goes down, so a held key goes back once.
+            // BackOnClick ignores presses while the dialog is open.
+            if (Input.GetKeyDown(KeyCode.Escape))
 			{
                 BackOnClick ();
 			}

@@ -94,9 +94,9 @@ public class Location : MonoBehaviour {
 	private void Update() {
 		// Check Android Back Button
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-			// GetKey is true on every frame the key is held. BackOnClick ignores it while a prompt
-			// is open.
-			if(Input.GetKey(KeyCode.Escape)) {
+			// GetKeyDown is true only on the frame the key goes down, so a held key goes back once.
+			// BackOnClick ignores it while a prompt is open.
+			if(Input.GetKeyDown(KeyCode.Escape)) {
 				BackOnClick();
 			}
 		}

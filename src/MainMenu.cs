@@ -60,9 +60,9 @@ public class MainMenu : MonoBehaviour {
 	private void Update() {
 		// Check Android Back Button
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-			// GetKey repeats while the key is held. The open-prompt check keeps this from
-			// rerunning CheckInterstitial on every frame.
-			if(Input.GetKey(KeyCode.Escape) && !pnlMessage.gameObject.activeSelf) {
+			// GetKeyDown is true only on the frame the key goes down, so a key still held from the
+			// garage doesn't ask to exit. The open-prompt check ignores presses while it is open.
+			if(Input.GetKeyDown(KeyCode.Escape) && !pnlMessage.gameObject.activeSelf) {
 				if (Random.Range(0, 2) == 1)
 					GameManager.interstitialCount = 99;
 				

@@ -342,8 +342,8 @@ public class SelectPlayer : MonoBehaviour {
         if (Application.platform == RuntimePlatform.Android
             || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // GetKey is true on every frame the key is held.
-            if (Input.GetKey(KeyCode.Escape))
+            // GetKeyDown is true only on the frame the key goes down, so a held key goes back once.
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 BackOnClick();
             }
@@ -2437,7 +2437,7 @@ public class SelectPlayer : MonoBehaviour {
             return;
         }
 
-        if (videoManager.isVideoAvailable())
+        if (videoManager && videoManager.isVideoAvailable())
         {
             // isWatchVideo pauses Update and FixedUpdate until ShowRewardMessage or
             // ShowNoRewardMessage clears it.

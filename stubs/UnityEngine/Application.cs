@@ -68,10 +68,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		/// <summary>True while the host holds the key.</summary>
-		public static bool GetKey(KeyCode key)
+		/// <summary>True on the frame the host starts to hold the key.</summary>
+		public static bool GetKeyDown(KeyCode key)
 		{
-			return Engine.keysHeld.Contains(key);
+			return Engine.keysHeld.Contains(key) && !Engine.keysHeldBefore.Contains(key);
 		}
 	}
 

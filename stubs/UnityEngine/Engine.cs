@@ -22,6 +22,7 @@ namespace UnityEngine
 
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysHeldBefore = new HashSet<KeyCode>();
 		public static bool quit;
 
 		internal static float time;
@@ -39,6 +40,7 @@ namespace UnityEngine
 			objects.Clear();
 			routines.Clear();
 			keysHeld.Clear();
+			keysHeldBefore.Clear();
 			pendingLevel = null;
 			loading = null;
 			quit = false;
@@ -92,6 +94,8 @@ namespace UnityEngine
 
 			foreach (MonoBehaviour b in Behaviours())
 				Send(b, "OnGUI");
+			keysHeldBefore.Clear();
+			keysHeldBefore.UnionWith(keysHeld);
 
 			if (pendingLevel != null)
 				LoadPending();
