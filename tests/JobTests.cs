@@ -1,4 +1,4 @@
-// One test a job of shared/JOBS.md, through the scripts as the example host joins the scenes.
+// One test for each thing a player can do, through the scripts as the host joins the scenes.
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
